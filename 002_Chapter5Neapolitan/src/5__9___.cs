@@ -240,8 +240,7 @@ namespace Chapter5__Neapolitan_
 
         #region 단계 16
         /// <summary>
-        /// The looser test has no look-ahead and so never reads w[i+1]. The code shown does not
-        /// call it.
+        /// The looser test has no look-ahead and so never reads w[i+1]. Set_MontCarlo calls it.
         /// </summary>
         static bool setPromising(int weight, int total)
         {
@@ -282,10 +281,9 @@ namespace Chapter5__Neapolitan_
             int t = 2;
             int index = 0;
             int weight = 0;
-            // Seeds the remaining total with 45, which does not equal the 106 passed to the
-            // sum-of-subsets calls in Main, so the promising checks on this path see a smaller
-            // remaining sum.
-            int total = 45;
+            // Seeds the remaining total with 106, the sum of the weights, as Main passes to the
+            // sum-of-subsets calls.
+            int total = 106;
 
             while ((m != 0) && (index < w.Length-1))
             {
@@ -302,15 +300,14 @@ namespace Chapter5__Neapolitan_
                 // for the sampled path.
                 Include[index + 1] = true;
 
-                // Passes index+1 as the level, so setPromising looks ahead at w[index+2]. At the
-                // last level that reads one slot past the weights.
-                if (setPromising(index + 1, weight + w[index + 1], total - w[index + 1]))
+                // The looser check has no look-ahead, so it never reads past the weights.
+                if (setPromising(weight + w[index + 1], total - w[index + 1]))
                 {
                     S.Insert(1);
                     m++;
                 }
                 Include[index + 1] = false;
-                if (setPromising(index + 1, weight, total - w[index+1]))
+                if (setPromising(weight, total - w[index+1]))
                 {
                     S.Insert(0);
                     m++;
