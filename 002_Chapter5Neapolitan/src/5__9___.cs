@@ -785,8 +785,7 @@ namespace Chapter5__Neapolitan_
             {
                 if (i == n - 1)
                 {
-                    // Because vindex has length n, the cost sums only path edges. The closing edge
-                    // back to the start is not included.
+                    // The cost sums the path edges and the closing edge back to the start.
                     int tempInt = HamCircuit_Cost(Weight);
 
                     if (tempInt < MinCost)
@@ -813,6 +812,7 @@ namespace Chapter5__Neapolitan_
             {
                 sum +=  Weight[vindex[i - 1], vindex[i]];
             }
+            sum += Weight[vindex[vindex.Length - 1], vindex[0]];
 
             return sum;
         }
