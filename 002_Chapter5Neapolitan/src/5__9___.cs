@@ -860,6 +860,7 @@ namespace Chapter5__Neapolitan_
             LeftDiag = new int[n + 1];
             RightDiag = new int[n + 1];
             expand_NQueen(0);
+            NQueen(0);
             
             Console.WriteLine("-------------------------------------------------------------// 8");
 
