@@ -305,6 +305,8 @@ namespace Chapter3__Neapolitan_
             Console.WriteLine("Answer of question 23 : " + minavg);
             Optimal_BST(p.Length - 1, p, q, out minavg, out R); // for exercise 26.
             Console.WriteLine("Answer of question 26 : " + minavg);
+            Optimal_BST_Knuth(p.Length - 1, p, out minavg, out R);
+            Console.WriteLine("Answer of Knuth's bound : " + minavg);
             #endregion
 
             #region [ Sequence_Alignment ]
