@@ -12,6 +12,8 @@ namespace Chapter5__Neapolitan_
     {
         private int[] data;
         private int index;
+        // One generator serves every bag, so picks made close together are still independent.
+        private static Random r = new Random();
 
         public RandomSet()
         {
@@ -34,9 +36,6 @@ namespace Chapter5__Neapolitan_
         {
             if (!IsEmpty())
             {
-                // A new Random is built on every call. Calls made close together can share a
-                // time-based seed and return the same pick.
-                Random r = new Random();
                 // Picks one of the inserted values uniformly from the first index slots. The
                 // buffer holds at most 10000 inserts; one more overflows the array.
                 return data[(r.Next(index))];
