@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Linq;
 
 namespace Chapter5__Neapolitan_
 {
@@ -13,7 +12,7 @@ namespace Chapter5__Neapolitan_
         private int[] data;
         private int index;
         // One generator serves every bag, so picks made close together are still independent.
-        private static Random r = new Random();
+        private static Random random = new Random();
 
         public RandomSet()
         {
@@ -38,7 +37,7 @@ namespace Chapter5__Neapolitan_
             {
                 // Picks one of the inserted values uniformly from the first index slots. The
                 // buffer holds at most 10000 inserts; one more overflows the array.
-                return data[(r.Next(index))];
+                return data[random.Next(index)];
             }
             else
                 return 0;
@@ -418,7 +417,7 @@ namespace Chapter5__Neapolitan_
 
         static void col_print()
         {
-            string tempString = string.Empty;
+            string colorName = string.Empty;
             for (int index = 1; index < col.Length; index++)
             {
 
@@ -426,20 +425,20 @@ namespace Chapter5__Neapolitan_
 
                 if (col[index] == 1)
                 {
-                    tempString = "red";
+                    colorName = "red";
                 }
                 else if (col[index] == 2)
                 {
-                    tempString = "green";
+                    colorName = "green";
                 }
                 else if (col[index] == 3)
                 {
-                    tempString = "white";
+                    colorName = "white";
                 }
                 else
-                    tempString = "Color" + col[index];
+                    colorName = "Color" + col[index];
 
-                Console.Write(tempString);
+                Console.Write(colorName);
             }
             Console.WriteLine("\n");
         }
@@ -716,12 +715,12 @@ namespace Chapter5__Neapolitan_
         static bool IsInvariant()
         {
             int size = n + 1;
-            int[,] tempArr = new int[size, size];
+            int[,] board = new int[size, size];
 
             int i = 1;
             while (i < size)
             {
-                tempArr[i, col[i]] = 1;
+                board[i, col[i]] = 1;
 
                 i++;
             }
@@ -732,7 +731,7 @@ namespace Chapter5__Neapolitan_
                 for (int j = 1; j < size; j++)
                 {
                     // Cell (i, j) maps to (n+1-i, n+1-j) under a half-turn.
-                    if (tempArr[i, j] != tempArr[size - i, size - j])
+                    if (board[i, j] != board[size - i, size - j])
                     {
                         return false;
                     }
@@ -785,11 +784,11 @@ namespace Chapter5__Neapolitan_
                 if (i == n - 1)
                 {
                     // The cost sums the path edges and the closing edge back to the start.
-                    int tempInt = HamCircuit_Cost(Weight);
+                    int cost = HamCircuit_Cost(Weight);
 
-                    if (tempInt < MinCost)
+                    if (cost < MinCost)
                     {
-                        MinCost = tempInt;
+                        MinCost = cost;
                         Array.Copy(vindex, MinCircuit, vindex.Length);
                     }
                 }
@@ -902,7 +901,7 @@ namespace Chapter5__Neapolitan_
 
             for (int k = 0; k < result.Length; k++)
             {
-                Console.Write("V" + (k + 1) + ":Color" + (result[k]) + ", "); ;
+                Console.Write("V" + (k + 1) + ":Color" + result[k] + ", ");
             }
             Console.WriteLine();
 
@@ -982,13 +981,13 @@ namespace Chapter5__Neapolitan_
             vindex = new int[n];
             startVertex = 1;
             vindex[0] = startVertex;
-            int testInt =1000000;
-            int[] testArr = new int[n];
+            int minCost = 1000000;
+            int[] minCircuit = new int[n];
             // The weight matrix is all zeros, so every circuit costs 0 and the first complete
             // circuit found is the one kept.
-            Hamiltonian_LeastCost(0, new int[n+1,n+1], ref testInt, testArr);
+            Hamiltonian_LeastCost(0, new int[n+1,n+1], ref minCost, minCircuit);
             // Copies the best circuit back into vindex so Ham_Print can show it.
-            Array.Copy(testArr, vindex, n);
+            Array.Copy(minCircuit, vindex, n);
             Ham_Print();
             Console.WriteLine("-------------------------------------------------------------// 44");
             w = new int[] { 0, 2, 5, 7, 3, 1 };
