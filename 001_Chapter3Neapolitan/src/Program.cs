@@ -298,7 +298,7 @@ namespace Chapter3__Neapolitan_
             float[] p = { 0, 0.05f, 0.15f, 0.05f, 0.35f, 0.05f, 0.35f };
             // All-zero miss probabilities, so question 26 should give the same value as question
             // 23.
-            float[] q = new float[7]; // for exercise 26.
+            float[] q = new float[p.Length]; // for exercise 26.
             float minavg;
             int[,] R;
             Optimal_BST(p.Length - 1, p, out minavg, out R);
